@@ -3,9 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
 using Android.Content;
 using Android.OS;
 using Android.Views;
+using Android.Widget;
 
 namespace Android.App
 {
@@ -44,8 +47,29 @@ namespace Android.App
 		{
 		}
 
+		/// <summary>
+		/// Inflates the app's embedded layout whose Resource.Layout field has that number: one view
+		/// per element, of the widget class that it names, its id the Resource.Id field named in
+		/// android:id, its text from android:text.
+		/// </summary>
 		public void SetContentView (int layoutResID)
 		{
+			Assembly app = GetType ().Assembly;
+			Type resource = app.GetTypes ().Single (t => t.Name == "Resource");
+			string layout = resource.GetNestedType ("Layout").GetFields ().Single (f => (int) f.GetValue (null) == layoutResID).Name;
+			XNamespace android = "http://schemas.android.com/apk/res/android";
+			using (Stream xml = app.GetManifestResourceStream (layout + ".axml")) {
+				Views = XDocument.Load (xml).Descendants ().Select (e => {
+					Assembly platform = typeof (View).Assembly;
+					var view = (View) Activator.CreateInstance (platform.GetType ("Android.Widget." + e.Name.LocalName) ?? platform.GetType ("Android.Views." + e.Name.LocalName));
+					view.Name = ((string) e.Attribute (android + "id"))?.Replace ("@+id/", "");
+					if (view.Name != null)
+						view.Id = (int) resource.GetNestedType ("Id").GetField (view.Name).GetValue (null);
+					if (view is TextView text)
+						text.Text = (string) e.Attribute (android + "text") ?? "";
+					return view;
+				}).ToList ();
+			}
 		}
 
 		public T FindViewById<T> (int id) where T : View
