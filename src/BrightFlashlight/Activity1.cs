@@ -161,23 +161,23 @@ namespace BrightFlashlight
 				this.torchButton.Checked = false;
 				// Each round gives three flashes with 50 ms gaps, and the on-time alternates
 				// between 250 ms and 1000 ms from round to round. A short round plus a long round
-				// takes (50 + 3 × 300) + (50 + 3 × 1050) = 4150 ms. The loop checks sosButton only
-				// at the start of each round, so a round already started runs to its end. Camera
-				// calls are posted with RunOnUiThread.
+				// takes (50 + 3 × 300) + (50 + 3 × 1050) = 4150 ms. The loop checks sosButton at
+				// the start of each round, and the camera calls that it posts with RunOnUiThread
+				// act only while sosButton is checked, so the flashing stops when SOS is switched off.
 				ThreadPool.QueueUserWorkItem (state =>
 				{
 					bool longpause=true;
 					while (sosButton.Checked == true) {
 						Thread.Sleep(50);
 						for(int i=0; i<3; i++) {
-							RunOnUiThread(() => { TurnOn (true); });
+							RunOnUiThread(() => { if (sosButton.Checked) TurnOn (true); });
 							if(longpause) {
 								Thread.Sleep(250);
 							} else {
 								Thread.Sleep(1000);							
 							}
 							
-							RunOnUiThread(() => { TurnOff (); });
+							RunOnUiThread(() => { if (sosButton.Checked) TurnOff (); });
 							Thread.Sleep(50);
 						}
 						longpause=!longpause;	
