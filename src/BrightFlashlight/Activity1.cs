@@ -366,10 +366,9 @@ namespace BrightFlashlight
 				
 				intent.PutExtra (Intent.ExtraEmail, new string[]{sendTo});
 				intent.PutExtra (Intent.ExtraSubject, title);
-				// The coordinates are appended directly after the saved message text, with no
-				// separator added.
+				// The coordinates follow the saved message text after one space.
 				message += String.Format (
-                    "Latitude {0}, Longitude {1}, Bearing {2}",
+                    " Latitude {0}, Longitude {1}, Bearing {2}",
                     currentLocale.Latitude,
                     currentLocale.Longitude,
                     currentLocale.Bearing);
