@@ -60,8 +60,7 @@ namespace Android.App
 			XNamespace android = "http://schemas.android.com/apk/res/android";
 			using (Stream xml = app.GetManifestResourceStream (layout + ".axml")) {
 				Views = XDocument.Load (xml).Descendants ().Select (e => {
-					Assembly platform = typeof (View).Assembly;
-					var view = (View) Activator.CreateInstance (platform.GetType ("Android.Widget." + e.Name.LocalName) ?? platform.GetType ("Android.Views." + e.Name.LocalName));
+					var view = (View) Activator.CreateInstance (Type.GetType ("Android.Widget." + e.Name.LocalName) ?? Type.GetType ("Android.Views." + e.Name.LocalName));
 					view.Name = ((string) e.Attribute (android + "id"))?.Replace ("@+id/", "");
 					if (view.Name != null)
 						view.Id = (int) resource.GetNestedType ("Id").GetField (view.Name).GetValue (null);
