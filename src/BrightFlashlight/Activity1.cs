@@ -38,6 +38,7 @@ namespace BrightFlashlight
 		private Button morseButton;
 		private LinearLayout layout;
 		private bool beingTouched = false;
+		private int sosRun = 0;
 		
         protected override void OnCreate(Bundle bundle)
         {
@@ -164,20 +165,22 @@ namespace BrightFlashlight
 				// takes (50 + 3 × 300) + (50 + 3 × 1050) = 4150 ms. The loop checks sosButton at
 				// the start of each round, and the camera calls that it posts with RunOnUiThread
 				// act only while sosButton is checked, so the flashing stops when SOS is switched off.
+				// Switching SOS on again starts a new loop, and the old loop and its calls stop.
+				int run = ++sosRun;
 				ThreadPool.QueueUserWorkItem (state =>
 				{
 					bool longpause=true;
-					while (sosButton.Checked == true) {
+					while (sosButton.Checked == true && run == sosRun) {
 						Thread.Sleep(50);
 						for(int i=0; i<3; i++) {
-							RunOnUiThread(() => { if (sosButton.Checked) TurnOn (true); });
+							RunOnUiThread(() => { if (sosButton.Checked && run == sosRun) TurnOn (true); });
 							if(longpause) {
 								Thread.Sleep(250);
 							} else {
 								Thread.Sleep(1000);							
 							}
 							
-							RunOnUiThread(() => { if (sosButton.Checked) TurnOff (); });
+							RunOnUiThread(() => { if (sosButton.Checked && run == sosRun) TurnOff (); });
 							Thread.Sleep(50);
 						}
 						longpause=!longpause;	

@@ -70,6 +70,7 @@ namespace FlashLite.Tests
 		public void SosFlashesShortThenLongUntilSwitchedOff ()
 		{
 			Start ();
+			Run ("tap sosButton", "wait 100", "tap sosButton");
 			Assert.Contains ("location: requested gps\nlocation: requested network", Run ("tap sosButton"));
 			Assert.True (SpinWait.SpinUntil (() => lines.Count (l => l.StartsWith ("flash:")) >= 8, 5000));
 			long[] times = lines.Where (l => l.StartsWith ("flash:")).Select (l => long.Parse (l.Split (' ') [2].TrimStart ('('))).ToArray ();
