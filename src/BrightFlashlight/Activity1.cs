@@ -44,15 +44,15 @@ namespace BrightFlashlight
         {
             base.OnCreate (bundle);
 			
-			// settings.txt holds three lines in this order: recipient, subject, message.
-			// SettingsActivity.save_Click writes them in the same order.
+			// settings.txt holds in this order: recipient, subject, a line each, and the message in the
+			// lines left. SettingsActivity.save_Click writes them in the same order.
 			string[] files = FileList ();
 			foreach (string file in files) {
 				if (file == "settings.txt") {
 					StreamReader reader = new StreamReader (OpenFileInput(file));
 					Settings.SendTo = reader.ReadLine ();
 					Settings.Title = reader.ReadLine ();
-					Settings.Message = reader.ReadLine ();
+					Settings.Message = reader.ReadToEnd ().TrimEnd ('\r', '\n');
 					reader.Close();
 					break;
 				}

@@ -47,8 +47,8 @@ namespace FlashLite
 		
 		/// <summary>
 		/// The write order must match the read order in Activity1.OnCreate: recipient, subject,
-		/// message, one per line. The static Settings are updated as well, so the change applies
-		/// without restarting the app.
+		/// message, one per line, the message last as it may take several. The static Settings are
+		/// updated as well, so the change applies without restarting the app.
 		/// </summary>
 		void save_Click (object sender, EventArgs e)
 		{

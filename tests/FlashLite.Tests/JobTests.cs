@@ -16,7 +16,7 @@ namespace FlashLite.Tests
 	/// </summary>
 	public class JobTests : IDisposable
 	{
-		const string Saved = "help@example.org\nHelp\nCome quickly\n";
+		const string Saved = "help@example.org\nHelp\nCome\nquickly\n";
 		readonly string data = Directory.CreateTempSubdirectory ().FullName;
 		readonly ConcurrentQueue<string> lines = new ConcurrentQueue<string> ();
 
@@ -50,7 +50,7 @@ namespace FlashLite.Tests
 			string shown = Run ("menu Settings", "show");
 			Assert.Contains ("view messageAddressBar EditText text=\"help@example.org\"", shown);
 			Assert.Contains ("view messageTitle EditText text=\"Help\"", shown);
-			Assert.Contains ("view messageText EditText text=\"Come quickly\"", shown);
+			Assert.Contains ("view messageText EditText text=\"Come\nquickly\"", shown);
 		}
 
 		[Fact]
@@ -85,7 +85,7 @@ namespace FlashLite.Tests
 		{
 			Start (Saved);
 			Assert.Contains ("intent: android.intent.action.SEND type=message/rfc822 android.intent.extra.EMAIL=help@example.org"
-				+ " android.intent.extra.SUBJECT=Help android.intent.extra.TEXT=Come quickly Latitude 51.5, Longitude -0.12, Bearing 90",
+				+ " android.intent.extra.SUBJECT=Help android.intent.extra.TEXT=Come\nquickly Latitude 51.5, Longitude -0.12, Bearing 90",
 				Run ("tap sosButton", "fix 51.5 -0.12 90"));
 			Assert.DoesNotContain ("intent:", Run ("fix 51.5 -0.12 90"));
 			Assert.Contains ("intent:", Run ("tap sosButton", "tap sosButton", "fix 1 2 3"));
