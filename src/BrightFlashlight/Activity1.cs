@@ -27,7 +27,7 @@ namespace BrightFlashlight
 		
 		private bool askedForEmail = false;
 		List<TextView> textViews = new List<TextView> ();	
-		private LocationManager location;
+		private LocationManager locationManager;
         private Android.Hardware.Camera camera;
 		private SurfaceView surfaceView;
 		private ISurfaceHolder surfaceHolder;
@@ -169,12 +169,12 @@ namespace BrightFlashlight
 				int run = ++sosRun;
 				ThreadPool.QueueUserWorkItem (state =>
 				{
-					bool longpause=true;
+					bool shortRound=true;
 					while (sosButton.Checked == true && run == sosRun) {
 						Thread.Sleep(50);
 						for(int i=0; i<3; i++) {
 							RunOnUiThread(() => { if (sosButton.Checked && run == sosRun) TurnOn (true); });
-							if(longpause) {
+							if(shortRound) {
 								Thread.Sleep(250);
 							} else {
 								Thread.Sleep(1000);							
@@ -183,27 +183,27 @@ namespace BrightFlashlight
 							RunOnUiThread(() => { if (sosButton.Checked && run == sosRun) TurnOff (); });
 							Thread.Sleep(50);
 						}
-						longpause=!longpause;	
+						shortRound=!shortRound;	
 					}
 				});	
 				
-				this.location =
+				this.locationManager =
                     (LocationManager) GetSystemService (Context.LocationService);
 
                 // Removing first keeps this listener from being registered twice when SOS is
                 // turned on again. Both GPS and network fixes reach OnLocationChanged, with zero
                 // minimum time and distance.
-                location.RemoveUpdates ((ILocationListener) this);
-                location.RequestLocationUpdates (
+                locationManager.RemoveUpdates ((ILocationListener) this);
+                locationManager.RequestLocationUpdates (
                     LocationManager.GpsProvider, 0, 0, this);
-                location.RequestLocationUpdates (
+                locationManager.RequestLocationUpdates (
                     LocationManager.NetworkProvider, 0, 0, this);
 			} else {
-				if (location != null) {
-					location.RemoveUpdates ((ILocationListener) this);
-					location.Dispose();
+				if (locationManager != null) {
+					locationManager.RemoveUpdates ((ILocationListener) this);
+					locationManager.Dispose();
 				}
-				location = null;
+				locationManager = null;
 				// Cleared so the next SOS run sends another e-mail.
 				askedForEmail = false;
 			}
@@ -247,11 +247,11 @@ namespace BrightFlashlight
 				this.camera = null;
             }	
 			
-			if (location != null) {
-                location.RemoveUpdates ((ILocationListener) this);
-				location.RemoveUpdates ((ILocationListener) this);
-				location.Dispose();
-				location = null;
+			if (locationManager != null) {
+                locationManager.RemoveUpdates ((ILocationListener) this);
+				locationManager.RemoveUpdates ((ILocationListener) this);
+				locationManager.Dispose();
+				locationManager = null;
 			}        
 		}
         protected override void OnResume()
@@ -346,7 +346,7 @@ namespace BrightFlashlight
 		/// Only the first fix after SOS starts builds the e-mail. askedForEmail blocks later fixes
 		/// until SOS is turned off.
 		/// </summary>
-		public void OnLocationChanged (Location currentLocale)
+		public void OnLocationChanged (Location currentLocation)
 		{
 			if (!askedForEmail) {
 				askedForEmail = true;
@@ -372,13 +372,13 @@ namespace BrightFlashlight
 				// The coordinates follow the saved message text after one space.
 				message += String.Format (
                     " Latitude {0}, Longitude {1}, Bearing {2}",
-                    currentLocale.Latitude,
-                    currentLocale.Longitude,
-                    currentLocale.Bearing);
+                    currentLocation.Latitude,
+                    currentLocation.Longitude,
+                    currentLocation.Bearing);
 				intent.PutExtra(Intent.ExtraText, 
                                 message);
 				StartActivity (intent);
-	            location.RemoveUpdates ((ILocationListener) this);
+	            locationManager.RemoveUpdates ((ILocationListener) this);
 			}
 		}
 		
