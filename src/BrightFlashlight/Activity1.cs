@@ -46,8 +46,7 @@ namespace BrightFlashlight
 			
 			// settings.txt holds in this order: recipient, subject, a line each, and the message in the
 			// lines left. SettingsActivity.save_Click writes them in the same order.
-			string[] files = FileList ();
-			foreach (string file in files) {
+			foreach (string file in FileList ()) {
 				if (file == "settings.txt") {
 					StreamReader reader = new StreamReader (OpenFileInput(file));
 					Settings.SendTo = reader.ReadLine ();
@@ -193,14 +192,14 @@ namespace BrightFlashlight
                 // Removing first keeps this listener from being registered twice when SOS is
                 // turned on again. Both GPS and network fixes reach OnLocationChanged, with zero
                 // minimum time and distance.
-                locationManager.RemoveUpdates ((ILocationListener) this);
+                locationManager.RemoveUpdates (this);
                 locationManager.RequestLocationUpdates (
                     LocationManager.GpsProvider, 0, 0, this);
                 locationManager.RequestLocationUpdates (
                     LocationManager.NetworkProvider, 0, 0, this);
 			} else {
 				if (locationManager != null) {
-					locationManager.RemoveUpdates ((ILocationListener) this);
+					locationManager.RemoveUpdates (this);
 					locationManager.Dispose();
 				}
 				locationManager = null;
@@ -248,8 +247,8 @@ namespace BrightFlashlight
             }	
 			
 			if (locationManager != null) {
-                locationManager.RemoveUpdates ((ILocationListener) this);
-				locationManager.RemoveUpdates ((ILocationListener) this);
+                locationManager.RemoveUpdates (this);
+				locationManager.RemoveUpdates (this);
 				locationManager.Dispose();
 				locationManager = null;
 			}        
@@ -363,12 +362,10 @@ namespace BrightFlashlight
 				}
 				intent.SetType ("message/rfc822");
 				
-				string sendTo = Settings.SendTo;
-				string title = Settings.Title;
 				string message = Settings.Message;	
 				
-				intent.PutExtra (Intent.ExtraEmail, new string[]{sendTo});
-				intent.PutExtra (Intent.ExtraSubject, title);
+				intent.PutExtra (Intent.ExtraEmail, new string[]{Settings.SendTo});
+				intent.PutExtra (Intent.ExtraSubject, Settings.Title);
 				// The coordinates follow the saved message text after one space.
 				message += String.Format (
                     " Latitude {0}, Longitude {1}, Bearing {2}",
@@ -378,7 +375,7 @@ namespace BrightFlashlight
 				intent.PutExtra(Intent.ExtraText, 
                                 message);
 				StartActivity (intent);
-	            locationManager.RemoveUpdates ((ILocationListener) this);
+	            locationManager.RemoveUpdates (this);
 			}
 		}
 		
