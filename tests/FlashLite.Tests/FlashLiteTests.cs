@@ -12,9 +12,9 @@ using Xunit;
 namespace FlashLite.Tests
 {
 	/// <summary>
-	/// One test a job (DESIGN.md), each driving the app as the phone does.
+	/// Each test drives the app as the phone does.
 	/// </summary>
-	public class JobTests : IDisposable
+	public class FlashLiteTests : IDisposable
 	{
 		const string Saved = "help@example.org\nHelp\nCome\nquickly\n";
 		readonly string data = Directory.CreateTempSubdirectory ().FullName;
